@@ -44,6 +44,29 @@ public class CubeInitFile : MonoBehaviour {
         MakeCube.DefMaxY = TabMaxY + 1;
         MakeCube.DefMaxX = TabMaxX;
         Debug.Log("Lavel Max =" + MakeCube.DefMaxX + " " + MakeCube.DefMaxY);
+        PackLevel(MakeCube.TabDef);
+        return;
+    }
+
+    /// <summary>
+    /// The menu's background maze: the same file, packed the same way, into DemoCube.TabDef and
+    /// MenuAniProc.TabDef where each is allocated.
+    /// </summary>
+    void CopyLevelBufferDemo(int val)
+    {
+        LoadData();
+        if (TabMaxY < 3)
+        {
+            return;
+        }
+        TabMaxY--;
+        TabMaxX = TabDef0[0].Length / 2;
+        if (DemoCube.TabDef != null) PackLevel(DemoCube.TabDef);
+        if (MenuAniProc.TabDef != null) PackLevel(MenuAniProc.TabDef);
+    }
+
+    void PackLevel(int[,] TabDef)
+    {
         int i, j;
         string TempStr = null;
         int bPos;
@@ -52,12 +75,11 @@ public class CubeInitFile : MonoBehaviour {
         {
             TempStr = TabDef0[j];
             Debug.Log("Lavel str =" + TempStr);
-            for (i = 0; i < MakeCube.DefMaxX; i++)
+            for (i = 0; i < TabMaxX; i++)
             {
-                MakeCube.TabDef[i, bPos] = (TempStr[i * 2] << 8) + TempStr[i * 2 + 1];
+                TabDef[i, bPos] = (TempStr[i * 2] << 8) + TempStr[i * 2 + 1];
             }
         }
-        return;
     }
 
     void SaveData()

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets the language that MenuScript and PlayScript read; "Chinese" turns on the Chinese text.
+/// </summary>
+public class StartScript : MonoBehaviour {
+
+    public static string Langauge;
+
+    void Awake()
+    {
+        Langauge = Application.systemLanguage.ToString();
+    }
+}

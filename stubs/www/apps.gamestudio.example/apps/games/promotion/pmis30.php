@@ -1,0 +1,1 @@
+{"enable": 1, "picture": "banner.png", "url": "http://apps.gamestudio.example/apps/games/"}
