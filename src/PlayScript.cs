@@ -1402,6 +1402,10 @@ public class PlayScript : MonoBehaviour {
 		{
 			ShowHint1Proc();
 		}
+		if (ShowMessA1Time > 0.0f)
+		{
+			ShowHintA1Proc();
+		}
 		
 	}
 	

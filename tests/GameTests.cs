@@ -100,6 +100,16 @@ public class GameTests
     }
 
     [Fact]
+    public void FirstLevelHintsAtTheSpeedButtons()
+    {
+        Engine.Load("MainGame");
+        Wait(9);
+        Assert.False(Drawn("Too fast?"));
+        Wait(0.5f);
+        Assert.True(Drawn("Too fast?"));
+    }
+
+    [Fact]
     public void ChineseSystemLanguageShowsTheChineseHints()
     {
         string lang = Environment.GetEnvironmentVariable("LANG");
