@@ -25,6 +25,8 @@ public class GameTests
         LevelScript.SelLevel = 0;
         LevelScript.RunMaxLevel[0] = 0;
         PlayerPrefs.SetInt("RunMaxLevel0", 0);
+        PlayerPrefs.SetFloat("RecordTime_0", 0);
+        Array.Clear(LevelScript.RecordTime);
     }
 
     static void Wait(float seconds)
@@ -45,7 +47,7 @@ public class GameTests
         Engine.Frame();
     }
 
-    static bool Drawn(string textureOrText) => Engine.Drawn.Any(d => d.texture == textureOrText || d.text == textureOrText);
+    static bool Drawn(string textureOrStart) => Engine.Drawn.Any(d => d.texture == textureOrStart || d.text.StartsWith(textureOrStart));
 
     static int Count(string name) => Engine.Objects.Count(o => o.name == name);
 
@@ -165,6 +167,55 @@ public class GameTests
         Click("myGUI_PB_Start");
         Wait(0.1f);
         Assert.True(Drawn("Level:2  Time:00:00"));
+    }
+
+    [Fact]
+    public void ASlowerRunKeepsTheBetterRecord()
+    {
+        PlayerPrefs.SetFloat("RecordTime_0", 10f);
+        Engine.Load("Level");
+        Engine.Frame();
+        Click("Level 1  10.00 s");
+        Wait(0.1f);
+        Wait(6);
+        Press(KeyCode.RightArrow);
+        Wait(8);
+        Press(KeyCode.LeftArrow);
+        Wait(2.5f);
+        Press(KeyCode.RightArrow);
+        Wait(3);
+        Assert.Equal(1, PlayerPrefs.GetInt("RunMaxLevel0"));
+        Assert.Equal(10f, PlayerPrefs.GetFloat("RecordTime_0"));
+    }
+
+    [Fact]
+    public void PlayAfterTheLastLevelGoesBackToTheLevelScene()
+    {
+        LevelScript.SelLevel = 99;
+        PlayToDoor1();
+        Press(KeyCode.RightArrow);
+        Wait(3);
+        Assert.Equal(100, PlayerPrefs.GetInt("RunMaxLevel0"));
+        Click("myGUI_PB_Start");
+        Wait(0.1f);
+        Assert.Equal(0, LevelScript.SelLevel);
+        Assert.True(Drawn("Level 100  "));
+    }
+
+    [Fact]
+    public void FromLevel76TheMapBlinksOffAndLevelsEndingIn8To10HaveFog()
+    {
+        Engine.Load("MainGame");
+        Wait(40);
+        Assert.True(GameObject.Find("MapsCamera").camera.enabled);
+        Assert.False(RenderSettings.fog);
+        LevelScript.SelLevel = 77;
+        Engine.Load("MainGame");
+        Wait(30);
+        Assert.True(GameObject.Find("MapsCamera").camera.enabled);
+        Assert.True(RenderSettings.fog);
+        Wait(10);
+        Assert.False(GameObject.Find("MapsCamera").camera.enabled);
     }
 
     [Fact]

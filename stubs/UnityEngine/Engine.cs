@@ -27,10 +27,14 @@ namespace UnityEngine
         static List<(MonoBehaviour owner, IEnumerator routine, float wake)> Routines = new List<(MonoBehaviour, IEnumerator, float)>();
         static HashSet<(GameObject, Collider)> Touching = new HashSet<(GameObject, Collider)>();
 
-        /// <summary>Drops every object and builds the named scene, then runs every Awake in creation order.</summary>
+        /// <summary>
+        /// Drops every object and the scene's settings (fog off), builds the named scene, then runs
+        /// every Awake in creation order.
+        /// </summary>
         public static void Load(string name)
         {
             Objects.Clear(); Behaviours.Clear(); Destroyed.Clear(); Routines.Clear(); Touching.Clear();
+            RenderSettings.fog = false;
             Scenes[name]();
             foreach (MonoBehaviour behaviour in Behaviours.ToArray()) Call(behaviour, "Awake");
         }
