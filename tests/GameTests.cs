@@ -53,14 +53,16 @@ public class GameTests
 
     static Transform Runner => GameObject.Find("Master").transform;
 
-    static void PlayToDoor1()
+    // From the start of a run, through both doors to the star.
+    static void RunToTheStar()
     {
-        Engine.Load("MainGame");
         Wait(6);
         Press(KeyCode.RightArrow);
         Wait(8);
         Press(KeyCode.LeftArrow);
         Wait(2.5f);
+        Press(KeyCode.RightArrow);
+        Wait(3);
     }
 
     [Fact]
@@ -158,9 +160,8 @@ public class GameTests
     [Fact]
     public void ReachingTheStarSavesTheRecordExplodesAndPlayLoadsTheNextLevel()
     {
-        PlayToDoor1();
-        Press(KeyCode.RightArrow);
-        Wait(3);
+        Engine.Load("MainGame");
+        RunToTheStar();
         Assert.Equal(1, PlayerPrefs.GetInt("RunMaxLevel0"));
         Assert.InRange(PlayerPrefs.GetFloat("RecordTime_0"), 15f, 20f);
         Assert.Equal(1, Count("explosion(Clone)"));
@@ -177,13 +178,7 @@ public class GameTests
         Engine.Frame();
         Click("Level 1  10.00 s");
         Wait(0.1f);
-        Wait(6);
-        Press(KeyCode.RightArrow);
-        Wait(8);
-        Press(KeyCode.LeftArrow);
-        Wait(2.5f);
-        Press(KeyCode.RightArrow);
-        Wait(3);
+        RunToTheStar();
         Assert.Equal(1, PlayerPrefs.GetInt("RunMaxLevel0"));
         Assert.Equal(10f, PlayerPrefs.GetFloat("RecordTime_0"));
     }
@@ -192,9 +187,8 @@ public class GameTests
     public void PlayAfterTheLastLevelGoesBackToTheLevelScene()
     {
         LevelScript.SelLevel = 99;
-        PlayToDoor1();
-        Press(KeyCode.RightArrow);
-        Wait(3);
+        Engine.Load("MainGame");
+        RunToTheStar();
         Assert.Equal(100, PlayerPrefs.GetInt("RunMaxLevel0"));
         Click("myGUI_PB_Start");
         Wait(0.1f);
