@@ -83,9 +83,7 @@ namespace UnityEngine
         public GameObject gameObject;
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
-        public Camera camera => gameObject.camera;
         public Rigidbody rigidbody => gameObject.rigidbody;
-        public Renderer renderer => gameObject.renderer;
         public Animation animation => gameObject.animation;
     }
 

@@ -62,7 +62,7 @@ namespace UnityEngine
         public Vector2 position;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended }
+    public enum TouchPhase { Began, Moved, Ended }
     public enum KeyCode { None, Space, A, D, Escape, LeftArrow, RightArrow }
     public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
     public enum SystemLanguage { English, Chinese }
