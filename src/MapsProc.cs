@@ -109,6 +109,8 @@ public class MapsProc : MonoBehaviour
                     Destroy(childObj[x, y]);
             }
         }
+        if (PlayerObj != null)
+            Destroy(PlayerObj);
         if (val == 0) return;
 
         // get camera position

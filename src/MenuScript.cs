@@ -318,7 +318,7 @@ return false;
         if (val < RecordTimeOne)
         {
             strTmp = "RecordTime0" + rep + "_" + rel;
-            PlayerPrefs.SetFloat(strTmp, RecordTimeOne);
+            PlayerPrefs.SetFloat(strTmp, val);
 
         }
         return true;

@@ -155,6 +155,13 @@ public class GameTests
         Wait(2);
         Assert.Equal(z, Runner.position.z);
         Assert.Equal(1, Count("cu_lock1(Clone)"));
+        // Shown again, the map keeps one runner marker; hidden, it keeps none.
+        GameObject.Find("Scripts").SendMessage("ShowMaps", 1, SendMessageOptions.RequireReceiver);
+        Engine.Frame();
+        Assert.Equal(1, Count("pm_hmaps_mast(Clone)"));
+        GameObject.Find("Scripts").SendMessage("ShowMaps", 0, SendMessageOptions.RequireReceiver);
+        Engine.Frame();
+        Assert.Equal(0, Count("pm_hmaps_mast(Clone)"));
     }
 
     [Fact]
