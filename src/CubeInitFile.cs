@@ -95,7 +95,7 @@ public class CubeInitFile : MonoBehaviour {
     {
         int i = 0;
         FileInfo TheFile = new FileInfo("mazedef.txt");
-        StreamReader TheReader = TheFile.OpenText();
+        using StreamReader TheReader = TheFile.OpenText();
 
         // Only these characters are stripped, and only from the two ends of a line.
         char[] delete0 = { '"', ' ', ',', '+' };
@@ -111,6 +111,9 @@ public class CubeInitFile : MonoBehaviour {
             if (TheLine.Length > 10)
             {
                 string TheLine2 = TheLine.Trim(delete0);
+                // A line of stripped characters alone is skipped as well.
+                if (TheLine2.Length == 0)
+                    continue;
                 // A kept line starting with 'z' after trimming ends the layout.
                 if (TheLine2[0] == 'z')
                     break;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class FinalProc : MonoBehaviour {
 
     GameObject[] resobj;
-    Quaternion quatAng;
+    Quaternion quatAng = Quaternion.identity;
     GameObject manager;
 
     bool StartAni;

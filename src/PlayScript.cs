@@ -1344,9 +1344,9 @@ public class PlayScript : MonoBehaviour {
 						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +(float )GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar7);
 						break;
 				}
-				// The countdown runs inside OnGUI, which is called more than once per frame, so
-				// the bar disappears sooner than one second.
-				ShowSpeedBarTime -= Time.deltaTime;
+				// OnGUI is called more than once per frame, so the countdown runs on the repaint only.
+				if (Event.current.type == EventType.Repaint)
+					ShowSpeedBarTime -= Time.deltaTime;
 			}
 			
 		}

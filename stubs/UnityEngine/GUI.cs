@@ -21,6 +21,15 @@ namespace UnityEngine
 
     public class GUISkin { }
 
+    /// <summary>OnGUI runs once a frame here, as the repaint.</summary>
+    public class Event
+    {
+        public static Event current = new Event();
+        public EventType type => EventType.Repaint;
+    }
+
+    public enum EventType { Repaint }
+
     public class GUIStyle
     {
         public GUIStyleState normal = new GUIStyleState();

@@ -38,6 +38,7 @@ namespace UnityEngine
     public struct Quaternion
     {
         public Vector3 eulerAngles { get; set; }
+        public static Quaternion identity => new Quaternion();
     }
 
     public struct Color
