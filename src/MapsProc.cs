@@ -56,8 +56,8 @@ public class MapsProc : MonoBehaviour
 
                     intPos1 = (int)(PosX / MasterStep);
                     intPos2 = (int)(PosZ / MasterStep);
-                    PosX = CalePosX(intPos1);
-                    PosZ = CalePosZ(intPos1, intPos2);
+                    PosX = CalcPosX(intPos1);
+                    PosZ = CalcPosZ(intPos1, intPos2);
                     Vector3 pos = new Vector3(CamPos.x + PosX, 11, CamPos.z + PosZ);
                     PlayerObj.transform.position = pos;
                 }
@@ -67,7 +67,7 @@ public class MapsProc : MonoBehaviour
         }
 
     }
-    private float CalePosX(int x)
+    private float CalcPosX(int x)
     { float val;
         float FrameW = FrameWidth;
 
@@ -77,7 +77,7 @@ public class MapsProc : MonoBehaviour
         val += FrameW * 0.5f;
         return val;
     }
-    private float CalePosZ(int x,int y)
+    private float CalcPosZ(int x,int y)
     {	float val;
     	float FrameH=	FrameHeight;
     	
@@ -140,8 +140,8 @@ public class MapsProc : MonoBehaviour
                 }
                 if(bShowFlag)
                 {
-                    PosX = CalePosX(x);
-                    PosZ = CalePosZ(x,y);
+                    PosX = CalcPosX(x);
+                    PosZ = CalcPosZ(x,y);
                     posTmp = new Vector3(CamPos.x + PosX, 10, CamPos.z + PosZ);
                     quatAng.eulerAngles = new Vector3(270, 0, 0);
                     childObj[x, y] = Instantiate(Prefab1, posTmp, quatAng) as GameObject;
@@ -165,8 +165,8 @@ public class MapsProc : MonoBehaviour
 
         intPos1 = (int)(PosX / MasterStep);
         intPos2 = (int)(PosZ / MasterStep);
-        PosX = CalePosX(intPos1);
-        PosZ = CalePosZ(intPos1, intPos2);
+        PosX = CalcPosX(intPos1);
+        PosZ = CalcPosZ(intPos1, intPos2);
         posTmp = new Vector3(CamPos.x + PosX, 10, CamPos.z + PosZ);
         Prefab1 = Resources.Load("MapsHint/pm_hmaps_mast");
 

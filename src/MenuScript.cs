@@ -76,7 +76,7 @@ public class MenuScript : MonoBehaviour
 	float GuiUnderLimit;
 	GUIStyle smallFont;
 	GUIStyle smallRedFont;
-    public static string Langauge=null;
+    public static string Language=null;
     private float RecordTimeOne;
     private int MaxLevelOne;
     private float[] RecordTime;
@@ -96,7 +96,7 @@ public class MenuScript : MonoBehaviour
     }
     void Start()
     { 
-        Langauge = StartScript.Langauge;
+        Language = StartScript.Language;
 		DevScale=Screen.width/1280.0f;
 		DevScale=Screen.width/720.0f;
 		Scale*=DevScale;
@@ -122,7 +122,7 @@ public class MenuScript : MonoBehaviour
         gs_PB_Home.normal.background = myGUI_PB_Home;
         gs_PB_Help.normal.background = myGUI_PB_Help;
         gs_TopText.normal.background = myGUI_TopText;
-            if (Langauge == "Chinese1")
+            if (Language == "Chinese1")
                 gs_Logo.normal.background = myGUI_LogoZH;
             else
         gs_Logo.normal.background = myGUI_Logo;
@@ -382,7 +382,7 @@ System.Collections.IEnumerator GetPhotos()
 		message=null;
 
 str1="http://apps.gamestudio.example/apps/games/promotion/pmis30.php?type="+"mazechallenge";
-str2="&height="+Screen.height+"&width="+Screen.width+"&lang="+Langauge+"&seque="+"2000";
+str2="&height="+Screen.height+"&width="+Screen.width+"&lang="+Language+"&seque="+"2000";
                 
 		WWW wwwData = new WWW(str1+str2);
 		yield return wwwData;

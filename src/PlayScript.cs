@@ -94,7 +94,7 @@ public class PlayScript : MonoBehaviour {
 	private float dirX   ;
 	private float score ;
 	private bool CollisionOcc;
-	private bool BeganPerssFlag;
+	private bool BeganPressFlag;
 	private float  OnBridgeTime;
 	private Vector3 touchStart;
 	/// <summary>
@@ -116,7 +116,7 @@ public class PlayScript : MonoBehaviour {
 	private float GuiHomeHeight;
 	private float GuiHomeStepX;
 	private float GuiHomeStepY;
-	private float CollbusyTimeTime;
+	private float CollBusyTime;
 	private int SelMenuFunction;
 	private bool QuitMode;
 	private bool canTurn = true;
@@ -221,7 +221,7 @@ public class PlayScript : MonoBehaviour {
 	private int RunStep;
 	private GUIStyle  gs98;
 	private bool ExistCheck;
-	private bool LengChineseFlag;
+	private bool LangChineseFlag;
 	private bool ShowMess1Flag;
 	private float ShowMess1Time;
 	private int ShowMess1Idx;
@@ -245,8 +245,8 @@ public class PlayScript : MonoBehaviour {
 	void Awake () {
 	}
 	void Start () {
-		LengChineseFlag = false;
-		if (StartScript.Langauge == "Chinese")  LengChineseFlag = true;
+		LangChineseFlag = false;
+		if (StartScript.Language == "Chinese")  LangChineseFlag = true;
 		
 		CubeManager = GameObject.Find("Scripts");
 		MasterManager = GameObject.Find("Master");
@@ -314,7 +314,7 @@ public class PlayScript : MonoBehaviour {
 		GuiKeyStartX3 = GuiKeyStartX + GuiKeyStepX * 3.0f ;
 		GuiKeyStartX4 = GuiKeyStartX + GuiKeyStepX * 4.0f;
 		
-		if (LengChineseFlag) gsHelp.normal.background = myGUI_HelpZH;
+		if (LangChineseFlag) gsHelp.normal.background = myGUI_HelpZH;
 		else 	gsHelp.normal.background = myGUI_Help;
 		
 		GuiHelpWidth = (float )Screen.width * 0.55f ;
@@ -471,9 +471,9 @@ public class PlayScript : MonoBehaviour {
 				ShowMess1IdxOld = -1;
 			}
 		}
-		if (CollbusyTimeTime > 0.0f)
+		if (CollBusyTime > 0.0f)
 		{
-			CollbusyTimeTime -= Time.deltaTime;
+			CollBusyTime -= Time.deltaTime;
 		}
 		if (ShowHelpTime > 0.0f)
 		{
@@ -648,7 +648,7 @@ public class PlayScript : MonoBehaviour {
 			MoveDisableTime -= (float )Time.deltaTime;
 			if (MoveDisableTime <= 0.0f)
 			{
-				BeganPerssFlag = false;
+				BeganPressFlag = false;
 			}
 		}
 		
@@ -716,7 +716,7 @@ public class PlayScript : MonoBehaviour {
 	/// byte is a parameter. Cell index example: x = 7.4 gives (7.4 + 1.5) / 3 = 2.97, which
 	/// truncates to cell 2.
 	/// </summary>
-	int CheckMosterLoc()
+	int CheckMasterLoc()
 	{
 		Vector3 temp3 = transform.position ;
 		
@@ -760,7 +760,7 @@ public class PlayScript : MonoBehaviour {
 		}
 		
 		HumanOffsetY = HumanOffsetYOrg ;
-		int val2 = CheckMosterLoc();
+		int val2 = CheckMasterLoc();
 		
 		// Tile type 66 raises the eye height. Parameter 48 gives the higher level (3.65) and any
 		// other value gives 2.65.
@@ -819,24 +819,24 @@ public class PlayScript : MonoBehaviour {
 		// Check swipe gestures
 		float acceleration = Input.acceleration.x ;
 		
-		// A swipe turns only once per touch. BeganPerssFlag is cleared on the turn and set again
+		// A swipe turns only once per touch. BeganPressFlag is cleared on the turn and set again
 		// only by a new touch. The 20-pixel threshold filters out taps.
 		foreach(Touch touch in Input.touches) {
 			if (touch.phase == TouchPhase.Began) {
 				// Record initial touch position.
 				touchStart = touch.position;
 				
-				BeganPerssFlag = true; 
+				BeganPressFlag = true; 
 			}
 			
 			if (touch.phase == TouchPhase.Moved) {
 				Vector3 temp1 = touch.position;
-				if (BeganPerssFlag ) 
+				if (BeganPressFlag ) 
 				{
 					if (canTurn && temp1.x - touchStart.x < -20.0f ) 
 					{
 						RotateHuman("LEFT");
-						BeganPerssFlag = false; 
+						BeganPressFlag = false; 
 						PressRepeatTime = 0.05f;
 						PauseMoveMasterTime = 0.0f;
 					
@@ -845,7 +845,7 @@ public class PlayScript : MonoBehaviour {
 					if (canTurn && temp1.x - touchStart.x > 20.0f ) 
 					{
 						RotateHuman("RIGHT");
-						BeganPerssFlag = false;
+						BeganPressFlag = false;
 						PressRepeatTime = 0.05f;
 						PauseMoveMasterTime = 0.0f;
 					}
@@ -1149,7 +1149,7 @@ public class PlayScript : MonoBehaviour {
 			// Keys are matched by the spawned object's name. ShowMess1Idx 4–8 selects the matching
 			// line in the hint tables.
 			GetOpenKey0Flag =true;
-			GetCollTpye(temp6.x,temp6.z);
+			GetCollType(temp6.x,temp6.z);
 			Destroy(coll.gameObject);
 			ShowMess1Idx = 4;
 			ShowMess1Time =2.0f;
@@ -1157,7 +1157,7 @@ public class PlayScript : MonoBehaviour {
 			break;
 		case "fx1_key1(Clone)":
 			GetOpenKey1Flag =true;
-			GetCollTpye(temp6.x,temp6.z);
+			GetCollType(temp6.x,temp6.z);
 			Destroy(coll.gameObject);
 			ShowMess1Idx = 5;
 			ShowMess1Time =2.0f;
@@ -1165,7 +1165,7 @@ public class PlayScript : MonoBehaviour {
 			break;
 		case "fx1_key2(Clone)":
 			GetOpenKey2Flag =true;
-			GetCollTpye(temp6.x,temp6.z);
+			GetCollType(temp6.x,temp6.z);
 			Destroy(coll.gameObject);
 			ShowMess1Idx = 6;
 			ShowMess1Time =2.0f;
@@ -1173,7 +1173,7 @@ public class PlayScript : MonoBehaviour {
 			break;
 		case "fx1_key3(Clone)":
 			GetOpenKey3Flag =true;
-			GetCollTpye(temp6.x,temp6.z);
+			GetCollType(temp6.x,temp6.z);
 			Destroy(coll.gameObject);
 			ShowMess1Idx = 7;
 			ShowMess1Time =2.0f;
@@ -1181,7 +1181,7 @@ public class PlayScript : MonoBehaviour {
 			break;
 		case "fx1_key4(Clone)":
 			GetOpenKey4Flag =true;
-			GetCollTpye(temp6.x,temp6.z);
+			GetCollType(temp6.x,temp6.z);
 			Destroy(coll.gameObject);
 			ShowMess1Idx = 8;
 			ShowMess1Time =2.0f;
@@ -1428,7 +1428,7 @@ public class PlayScript : MonoBehaviour {
 		// for 10 s after it was last visible.
 		ShowMess1IdxOld = ShowMess1Idx ;
 		ShowMessA1CheckTime = 10.0f;
-		if (LengChineseFlag)
+		if (LangChineseFlag)
 		{
 			GUI.Label(new Rect(GuiRunHintMess1StartX,GuiRunHintMess1StartY,200,50),  a3[ShowMess1Idx],  Mess1Font);
 		}
@@ -1444,7 +1444,7 @@ public class PlayScript : MonoBehaviour {
 	void  ShowHintA1Proc()
 	{
 		string cs, cs1 ;
-		if ( LengChineseFlag )
+		if ( LangChineseFlag )
 		{
 			cs = "" + "跑得太快？";
 			cs1 = "" + "你可以調整速度" ;
@@ -1462,7 +1462,7 @@ public class PlayScript : MonoBehaviour {
 	void  ShowHintA2Proc()
 	{
 		string cs, cs1 ;
-		if ( LengChineseFlag )
+		if ( LangChineseFlag )
 		{
 			cs = "" + "迷路了嗎？";
 			cs1 = "" + "你可以查看地圖" ;
@@ -1503,12 +1503,12 @@ public class PlayScript : MonoBehaviour {
 	}
 	
 	
-	void GetCollTpye(float xxx , float zzz)
+	void GetCollType(float xxx , float zzz)
 	{
 		int Idx ,Idx1 , TypeKey ,Direct ;
 		float tempx = xxx;
 		float tempz = zzz;
-		// Same nearest-cell rounding as CheckMosterLoc. Negative indices are rejected, but there
+		// Same nearest-cell rounding as CheckMasterLoc. Negative indices are rejected, but there
 		// is no upper bounds check.
 		tempx += MasterStep / 2.0f ; 
 		tempz += MasterStep / 2.0f ;

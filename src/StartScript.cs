@@ -5,10 +5,10 @@ using UnityEngine;
 /// </summary>
 public class StartScript : MonoBehaviour {
 
-    public static string Langauge;
+    public static string Language;
 
     void Awake()
     {
-        Langauge = Application.systemLanguage.ToString();
+        Language = Application.systemLanguage.ToString();
     }
 }

@@ -21,7 +21,7 @@ public class GameTests
         Directory.SetCurrentDirectory(AppContext.BaseDirectory);
         Engine.Quit = false;
         Application.platform = RuntimePlatform.LinuxPlayer;
-        StartScript.Langauge = null;
+        StartScript.Language = null;
         LevelScript.SelLevel = 0;
         LevelScript.RunMaxLevel[0] = 0;
         PlayerPrefs.SetInt("RunMaxLevel0", 0);
