@@ -86,7 +86,7 @@ public class MenuScript : MonoBehaviour
  float GuiWidth;
  float GuiScale;
  float GuiHeight;
-    float Guiwww;
+    float GuiHalfWidth;
     float TouchDisableTime;
     int GameOverFlag;
     int CamStep;
@@ -104,7 +104,7 @@ public class MenuScript : MonoBehaviour
         GuiWidth = Screen.width * 0.2f;
         GuiScale = myGUI_PB_Start.width / GuiWidth;
         GuiHeight = myGUI_PB_Start.height / GuiScale;
-        Guiwww = GuiWidth / 2;
+        GuiHalfWidth = GuiWidth / 2;
         RecordTime = new float[30];
         MaxLevel = new int[10];
 		
@@ -348,7 +348,7 @@ return false;
         //draw web pic
         if(MyAdsLoadFlag)
 		if(ShowMyAdsFlag)
-        if (GUI.Button(new Rect(Screen.width * 0.5f - texture2DWeb.width*0.5f*Scale2, Screen.height - texture2DWeb.height*Scale2 , texture2DWeb.width*Scale2, texture2DWeb.height*Scale2), string.Empty, gs99))
+        if (GUI.Button(new Rect(Screen.width * 0.5f - texture2DWeb.width*0.5f*Scale2, Screen.height - texture2DWeb.height*Scale2 , texture2DWeb.width*Scale2, texture2DWeb.height*Scale2), string.Empty, gs_MyAds))
         {
             Debug.Log("Loadurl");
             StepCount = 0.5f;
@@ -356,7 +356,7 @@ return false;
             return;
         }
         //Start Button
-        if (GUI.Button(new Rect(Screen.width * 0.5f - Guiwww, Screen.height * 0.65f - Guiwww, GuiWidth, GuiHeight), string.Empty, gs_PB_Start))
+        if (GUI.Button(new Rect(Screen.width * 0.5f - GuiHalfWidth, Screen.height * 0.65f - GuiHalfWidth, GuiWidth, GuiHeight), string.Empty, gs_PB_Start))
         {
             Debug.Log("Start");
             StepCount = 0.5f;
@@ -371,15 +371,15 @@ return false;
             return;
 			}
     }
-	GUIStyle gs99 = new GUIStyle();
+	GUIStyle gs_MyAds = new GUIStyle();
 
 	
 System.Collections.IEnumerator GetPhotos()
     {
 		int enable;
-		string str1,str,message,str2;
+		string str1,str,picture,str2;
 
-		message=null;
+		picture=null;
 
 str1="http://apps.gamestudio.example/apps/games/promotion/pmis30.php?type="+"mazechallenge";
 str2="&height="+Screen.height+"&width="+Screen.width+"&lang="+Language+"&seque="+"2000";
@@ -389,16 +389,16 @@ str2="&height="+Screen.height+"&width="+Screen.width+"&lang="+Language+"&seque="
 		str=wwwData.text;
         LitJson.JsonData data = LitJson.JsonMapper.ToObject(str);
 		enable=(int)data["enable"];
-		message=(string)data["picture"];
+		picture=(string)data["picture"];
 		MyAdsUrl=(string)data["url"];
-		Debug.Log("enable = "+enable +"picture = "+ message+"url = "+ MyAdsUrl);
+		Debug.Log("enable = "+enable +"picture = "+ picture+"url = "+ MyAdsUrl);
 		
 		if(enable==1)
 		{
-		WWW wwwPic = new WWW("http://apps.gamestudio.example/apps/games/promotion/"+message);
+		WWW wwwPic = new WWW("http://apps.gamestudio.example/apps/games/promotion/"+picture);
 		yield return wwwPic;
 		texture2DWeb = wwwPic.texture;
-		gs99.normal.background = texture2DWeb;
+		gs_MyAds.normal.background = texture2DWeb;
 		MyAdsLoadFlag=true;
 		Debug.Log("picture = "+ texture2DWeb.width+" "+ texture2DWeb.height);
 		}

@@ -387,14 +387,14 @@ public class PlayScript : MonoBehaviour {
 		
 		// Records are keyed by level number only, for example "MaxScore12", so the same level
 		// number in different themes shares one entry.
-		string mmm1 = "MaxScore" + rel;
-		MaxScore = PlayerPrefs.GetFloat(mmm1 );
+		string PrefsKey = "MaxScore" + rel;
+		MaxScore = PlayerPrefs.GetFloat(PrefsKey );
 		
 		// PlayerPrefs returns 0 for a missing key. Negative values are clamped to zero as well.
 		if (MaxScore <= 0.0f) MaxScore = 0.0f;
 		
-		mmm1 = "FinalMessCount" + rel;
-		FinalMessCount = PlayerPrefs.GetInt(mmm1 );
+		PrefsKey = "FinalMessCount" + rel;
+		FinalMessCount = PlayerPrefs.GetInt(PrefsKey );
 		if (FinalMessCount <= 0) FinalMessCount = 0;
 		
 		// The map is shown at the start of every run.
@@ -1412,13 +1412,13 @@ public class PlayScript : MonoBehaviour {
 	
 	void  ShowHint1Proc()
 	{
-		// These arrays are parallel and indexed by ShowMess1Idx (0–11). a1 and a2 are the two
-		// English lines, and a3 is the single Chinese line. Indices 4–8 are keys and 10 is a
-		// locked door.
-		string[] a1 = {string.Empty 	,		string.Empty , string.Empty , string.Empty , "You have got a triangle key.", "You have got a circle key."  ,"You have got a star key." ,"You have got a heart key." ,"You have got a rhombus key."  ,string.Empty , "This door needs" 	,"This door needs to start" 	};
-		string[] a2 = {"."  ,	string.Empty , string.Empty , string.Empty ,	string.Empty ,	string.Empty , string.Empty ,	string.Empty , string.Empty ,				 string.Empty  ,"the correct key to open."	,string.Empty};
+		// These arrays are parallel and indexed by ShowMess1Idx (0–11). MessEnglish1 and
+		// MessEnglish2 are the two English lines, and MessChinese is the single Chinese line.
+		// Indices 4–8 are keys and 10 is a locked door.
+		string[] MessEnglish1 = {string.Empty 	,		string.Empty , string.Empty , string.Empty , "You have got a triangle key.", "You have got a circle key."  ,"You have got a star key." ,"You have got a heart key." ,"You have got a rhombus key."  ,string.Empty , "This door needs" 	,"This door needs to start" 	};
+		string[] MessEnglish2 = {"."  ,	string.Empty , string.Empty , string.Empty ,	string.Empty ,	string.Empty , string.Empty ,	string.Empty , string.Empty ,				 string.Empty  ,"the correct key to open."	,string.Empty};
 		
-		string[] a3 = {string.Empty , string.Empty , string.Empty , string.Empty , "你得到一三角形鑰匙", "你得到一圓形鑰匙" , "你得到一星形鑰匙","你得到一心形鑰匙","你得到一菱形鑰匙"  , string.Empty  , "這門需要正確的鑰匙才能開門" , string.Empty };
+		string[] MessChinese = {string.Empty , string.Empty , string.Empty , string.Empty , "你得到一三角形鑰匙", "你得到一圓形鑰匙" , "你得到一星形鑰匙","你得到一心形鑰匙","你得到一菱形鑰匙"  , string.Empty  , "這門需要正確的鑰匙才能開門" , string.Empty };
 		
 		// Hints with index 0 or 1 are always shown. Higher indices depend on the level rule set in
 		// Start.
@@ -1430,12 +1430,12 @@ public class PlayScript : MonoBehaviour {
 		ShowMessA1CheckTime = 10.0f;
 		if (LangChineseFlag)
 		{
-			GUI.Label(new Rect(GuiRunHintMess1StartX,GuiRunHintMess1StartY,200,50),  a3[ShowMess1Idx],  Mess1Font);
+			GUI.Label(new Rect(GuiRunHintMess1StartX,GuiRunHintMess1StartY,200,50),  MessChinese[ShowMess1Idx],  Mess1Font);
 		}
 		else
 		{
-			GUI.Label(new Rect(GuiRunHintMess1StartX,GuiRunHintMess1StartY,200,50),  a1[ShowMess1Idx],  Mess1Font);
-			GUI.Label(new Rect(GuiRunHintMess1StartX,GuiRunHintMess1StartY+50.0f * DevScale,200,50),  a2[ShowMess1Idx],  Mess1Font);
+			GUI.Label(new Rect(GuiRunHintMess1StartX,GuiRunHintMess1StartY,200,50),  MessEnglish1[ShowMess1Idx],  Mess1Font);
+			GUI.Label(new Rect(GuiRunHintMess1StartX,GuiRunHintMess1StartY+50.0f * DevScale,200,50),  MessEnglish2[ShowMess1Idx],  Mess1Font);
 		}
 		
 	}
@@ -1443,38 +1443,38 @@ public class PlayScript : MonoBehaviour {
 	
 	void  ShowHintA1Proc()
 	{
-		string cs, cs1 ;
+		string MessLine1, MessLine2 ;
 		if ( LangChineseFlag )
 		{
-			cs = "" + "跑得太快？";
-			cs1 = "" + "你可以調整速度" ;
+			MessLine1 = "" + "跑得太快？";
+			MessLine2 = "" + "你可以調整速度" ;
 		}
 		else
 		{
-			cs = "" + "Too fast?";
-			cs1 = "" + "you can adjust the speed.";
+			MessLine1 = "" + "Too fast?";
+			MessLine2 = "" + "you can adjust the speed.";
 		}
-		GUI.Label(new Rect(GuiDecStartX+GuiHomeStepX,GuiHomeStartY + (float )GuiHomeStepY * 0.85f ,200,50 ) ,  cs  , MessA1Font);
+		GUI.Label(new Rect(GuiDecStartX+GuiHomeStepX,GuiHomeStartY + (float )GuiHomeStepY * 0.85f ,200,50 ) ,  MessLine1  , MessA1Font);
 		
-		GUI.Label (new Rect(GuiDecStartX+GuiHomeStepX , GuiHomeStartY+(float )GuiHomeStepY*0.45f , 200 , 50 ), cs1 ,MessA1Font);
+		GUI.Label (new Rect(GuiDecStartX+GuiHomeStepX , GuiHomeStartY+(float )GuiHomeStepY*0.45f , 200 , 50 ), MessLine2 ,MessA1Font);
 	}
 	
 	void  ShowHintA2Proc()
 	{
-		string cs, cs1 ;
+		string MessLine1, MessLine2 ;
 		if ( LangChineseFlag )
 		{
-			cs = "" + "迷路了嗎？";
-			cs1 = "" + "你可以查看地圖" ;
+			MessLine1 = "" + "迷路了嗎？";
+			MessLine2 = "" + "你可以查看地圖" ;
 		}
 		else
 		{
-			cs = "" + "Lost the way?";
-			cs1 = "" + "you can check the map.";
+			MessLine1 = "" + "Lost the way?";
+			MessLine2 = "" + "you can check the map.";
 		}
-		GUI.Label(new Rect(GuiSpeedStartX,GuiHomeStartY + (float )GuiHomeStepY * 0.85f ,200,50 ) ,  cs  , MessA1Font);
+		GUI.Label(new Rect(GuiSpeedStartX,GuiHomeStartY + (float )GuiHomeStepY * 0.85f ,200,50 ) ,  MessLine1  , MessA1Font);
 		
-		GUI.Label (new Rect(GuiSpeedStartX , GuiHomeStartY+(float )GuiHomeStepY*0.45f , 200 , 50 ), cs1 ,MessA1Font);
+		GUI.Label (new Rect(GuiSpeedStartX , GuiHomeStartY+(float )GuiHomeStepY*0.45f , 200 , 50 ), MessLine2 ,MessA1Font);
 	}
 	
 	
@@ -1503,11 +1503,11 @@ public class PlayScript : MonoBehaviour {
 	}
 	
 	
-	void GetCollType(float xxx , float zzz)
+	void GetCollType(float PosX , float PosZ)
 	{
 		int Idx ,Idx1 , TypeKey ,Direct ;
-		float tempx = xxx;
-		float tempz = zzz;
+		float tempx = PosX;
+		float tempz = PosZ;
 		// Same nearest-cell rounding as CheckMasterLoc. Negative indices are rejected, but there
 		// is no upper bounds check.
 		tempx += MasterStep / 2.0f ; 
@@ -1529,13 +1529,13 @@ public class PlayScript : MonoBehaviour {
 	void WriteRecord(int rel , float val)
 	{
 		Debug.Log(" --write-- " + LevelScript.RunMaxLevel[0] + " " + LevelScript.RecordTime[rel] + " " +  val + " "  + rel);
-		string mmm1;
+		string PrefsKey;
 		// PlayerPrefs stores the next unlocked level (rel + 1), while the in-memory value is set
 		// to rel itself.
 		if (rel >= LevelScript.RunMaxLevel[0])
 		{
-			mmm1 = "RunMaxLevel0";
-			PlayerPrefs.SetInt(mmm1, rel + 1);
+			PrefsKey = "RunMaxLevel0";
+			PlayerPrefs.SetInt(PrefsKey, rel + 1);
 			LevelScript.RunMaxLevel[0] = rel + 0 ;
 		}
 		
@@ -1543,8 +1543,8 @@ public class PlayScript : MonoBehaviour {
 		// Otherwise only a faster time is saved.
 		if ((val < LevelScript.RecordTime[rel]) || ( LevelScript.RecordTime[rel] < 2.0f) )
 		{
-			mmm1 = "RecordTime_" + rel ;
-			PlayerPrefs.SetFloat(mmm1,val );
+			PrefsKey = "RecordTime_" + rel ;
+			PlayerPrefs.SetFloat(PrefsKey,val );
 		}
 	}
 }
