@@ -71,7 +71,7 @@ public class MapsProc : MonoBehaviour
     { float val;
         float FrameW = FrameWidth;
 
-        val = (int)x;
+        val = x;
         val -= MakeCube.DefMaxX / 2f;
         val = val * FrameW;
         val += FrameW * 0.5f;
@@ -81,7 +81,7 @@ public class MapsProc : MonoBehaviour
     {	float val;
     	float FrameH=	FrameHeight;
     	
-    	val=(int)y;
+    	val=y;
     	val -= MakeCube.DefMaxY / 2f;
     	val=val*FrameH;
     	val+=FrameH*0.5f;

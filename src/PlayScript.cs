@@ -260,7 +260,7 @@ public class PlayScript : MonoBehaviour {
 		transform.position = temp3; 
 		
 		Vector3 tempe = transform.eulerAngles;
-		tempe.y = (float )MakeCube.MasterRot;
+		tempe.y = MakeCube.MasterRot;
 		transform.eulerAngles = tempe;  
 		
 		// Initialise the compass arrow from the spawn rotation so the first frame already shows
@@ -269,16 +269,16 @@ public class PlayScript : MonoBehaviour {
 		
 		// GUI layout is designed for a 720x1280 portrait reference. Horizontal sizes scale with
 		// DevScale and vertical offsets with DevVScale.
-		DevScale = (float )Screen.width / 720.0f ;
-		DevVScale = (float )Screen.height / 1280.0f ;
+		DevScale = Screen.width / 720.0f ;
+		DevVScale = Screen.height / 1280.0f ;
 		
-		GuiHomeWidth = (float )Screen.width / 13.0f ;
-		GuiHomeHeight = (float )Screen.width / 13.0f ;
+		GuiHomeWidth = Screen.width / 13.0f ;
+		GuiHomeHeight = Screen.width / 13.0f ;
 		// The step is negative, so the buttons lay out leftwards from the Home button at the right
 		// edge.
 		GuiHomeStepX = -GuiHomeWidth * 1.20f ;
-		GuiHomeStartX = (float )Screen.width - GuiHomeWidth * 1.5f ;
-		GuiHomeStartY = (float )Screen.height - 80 * DevVScale ;
+		GuiHomeStartX = Screen.width - GuiHomeWidth * 1.5f ;
+		GuiHomeStartY = Screen.height - 80 * DevVScale ;
 		GuiHomeStepY = GuiHomeStepX;
 		GuiMapsStartX = GuiHomeStartX + GuiHomeStepX * 1.5f ;
 		
@@ -302,12 +302,12 @@ public class PlayScript : MonoBehaviour {
 		gsArrowLeft.normal.background = myGUI_ArrowLeft;
 		gsGameOver.normal.background = myGUI_GameOver;
 		
-		GuiKeyWidth = (float )Screen.width / 13.5f ; 
-		GuiKeyHeight = (float )Screen.width / 13.5f ;
+		GuiKeyWidth = Screen.width / 13.5f ; 
+		GuiKeyHeight = Screen.width / 13.5f ;
 		GuiKeyStepX = -GuiKeyWidth * 0.75f ;
 		GuiKeyScale = 60.0f * 	DevScale ;
 		
-		GuiKeyStartX = (float )Screen.width - GuiHomeWidth * 1.25f ;
+		GuiKeyStartX = Screen.width - GuiHomeWidth * 1.25f ;
 		GuiKeyStartY = 140.0f * Screen.height / 1280.0f ;
 		GuiKeyStartX1 = GuiKeyStartX + GuiKeyStepX;
 		GuiKeyStartX2 = GuiKeyStartX + GuiKeyStepX * 2.0f;
@@ -317,15 +317,15 @@ public class PlayScript : MonoBehaviour {
 		if (LangChineseFlag) gsHelp.normal.background = myGUI_HelpZH;
 		else 	gsHelp.normal.background = myGUI_Help;
 		
-		GuiHelpWidth = (float )Screen.width * 0.55f ;
+		GuiHelpWidth = Screen.width * 0.55f ;
 		// The height is taken from the English help texture's aspect ratio for both languages.
 		// This assumes the Chinese texture has the same proportions.
-		GuiHelpHeight = (float )myGUI_Help.height * GuiHelpWidth / (float )myGUI_Help.width ;
-		GuiHelpStartX = (float )Screen.width * 0.5f - GuiHelpWidth * 0.5f ;
-		GuiHelpStartY = (float )Screen.height * 0.65f ;
+		GuiHelpHeight = myGUI_Help.height * GuiHelpWidth / myGUI_Help.width ;
+		GuiHelpStartX = Screen.width * 0.5f - GuiHelpWidth * 0.5f ;
+		GuiHelpStartY = Screen.height * 0.65f ;
 		
 		
-		GuiArrowStepX = (float )Screen.width / 2.0f - 25.0f * DevScale ; 
+		GuiArrowStepX = Screen.width / 2.0f - 25.0f * DevScale ; 
 		GuiArrowScale = 60.0f * DevScale ;
 		
 		gsGetOpenKey0Obj.normal.background = GetOpenKey0Obj;
@@ -339,7 +339,7 @@ public class PlayScript : MonoBehaviour {
 		gs_PB_Home.normal.background = myGUI_PB_Home;
 		
 		GuiRunHintMess1StartX = (float )Screen.width / 2 - 100 ;
-		GuiRunHintMess1StartY = (float )Screen.height - (float)Screen.height* 0.18f ;
+		GuiRunHintMess1StartY = Screen.height - Screen.height* 0.18f ;
 		
 		gsSpeedBar0.normal.background = myGUI_SpeedBar0;
 		gsSpeedBar1.normal.background = myGUI_SpeedBar1;
@@ -645,7 +645,7 @@ public class PlayScript : MonoBehaviour {
 		}		
 		if (MoveDisableTime > 0.0f)
 		{
-			MoveDisableTime -= (float )Time.deltaTime;
+			MoveDisableTime -= Time.deltaTime;
 			if (MoveDisableTime <= 0.0f)
 			{
 				BeganPressFlag = false;
@@ -948,7 +948,7 @@ public class PlayScript : MonoBehaviour {
 		{
 			temp4 = (int)( (temp3.x + MasterStep* 0.5f ) / MasterStep3);
 			temp5 = (int)(temp4 * MasterStep3);
-		    temp3.x = (float )temp5;
+		    temp3.x = temp5;
 			
 			transform.position = temp3; 
 		}
@@ -956,7 +956,7 @@ public class PlayScript : MonoBehaviour {
 		{
 			temp5 = (int)( (temp3.z + MasterStep * 0.5f ) / MasterStep3);
 			temp4 = (int)(temp5 * MasterStep3);
-		    temp3.z = (float )temp4;
+		    temp3.z = temp4;
 			
 			transform.position = temp3; 
 		}
@@ -1320,28 +1320,28 @@ public class PlayScript : MonoBehaviour {
 				switch (Idx)
 				{
 					case 0:
-						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +(float )GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar0);
+						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar0);
 						break;
 					case 1:
-						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +(float )GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar1);
+						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar1);
 						break;
 					case 2:
-						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +(float )GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar2);
+						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar2);
 						break;
 					case 3:
-						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +(float )GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar3);
+						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar3);
 						break;
 					case 4:
-						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +(float )GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar4);
+						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar4);
 						break;
 					case 5:
-						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +(float )GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar5);
+						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar5);
 						break;
 					case 6:
-						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +(float )GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar6);
+						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar6);
 						break;
 					case 7:
-						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +(float )GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar7);
+						GUI.Button (new Rect(GuiSpeedBarStartX , GuiHomeStartY +GuiHomeStepY * 0.5f, GuiHomeWidth*3.0f, GuiHomeHeight /3.0f), string.Empty, gsSpeedBar7);
 						break;
 				}
 				// OnGUI is called more than once per frame, so the countdown runs on the repaint only.
@@ -1352,13 +1352,13 @@ public class PlayScript : MonoBehaviour {
 		}
 		else
 		{
-					float GuiEndButtonWidthR = (float)Screen.width *0.2f;
+					float GuiEndButtonWidthR = Screen.width *0.2f;
 					
 					float ratioVal;
 					float GuiEndButtonWidthR2;
 					float GuiEndButtonWidthRY2;
 			
-					GuiEndButtonWidthR = (float)Screen.width *0.2f;
+					GuiEndButtonWidthR = Screen.width *0.2f;
 					// The end-screen button is 20% of the screen width wide, with its height taken
 					// from the texture's aspect ratio.
 					ratioVal = myGUI_PB_Start.width / GuiEndButtonWidthR ;
@@ -1373,7 +1373,7 @@ public class PlayScript : MonoBehaviour {
 						return ;
 					}
 					
-					if (GUI.Button (new Rect((float)Screen.width *0.5f - GuiEndButtonWidthR2 , (float)Screen.height *0.5f , GuiEndButtonWidthR*1 , GuiEndButtonWidthRY2*1 ), string.Empty,gs_PB_Start))
+					if (GUI.Button (new Rect(Screen.width *0.5f - GuiEndButtonWidthR2 , Screen.height *0.5f , GuiEndButtonWidthR , GuiEndButtonWidthRY2 ), string.Empty,gs_PB_Start))
 					{
 						Debug.Log("GUI play");
 			
@@ -1454,9 +1454,9 @@ public class PlayScript : MonoBehaviour {
 			MessLine1 = "" + "Too fast?";
 			MessLine2 = "" + "you can adjust the speed.";
 		}
-		GUI.Label(new Rect(GuiDecStartX+GuiHomeStepX,GuiHomeStartY + (float )GuiHomeStepY * 0.85f ,200,50 ) ,  MessLine1  , MessA1Font);
+		GUI.Label(new Rect(GuiDecStartX+GuiHomeStepX,GuiHomeStartY + GuiHomeStepY * 0.85f ,200,50 ) ,  MessLine1  , MessA1Font);
 		
-		GUI.Label (new Rect(GuiDecStartX+GuiHomeStepX , GuiHomeStartY+(float )GuiHomeStepY*0.45f , 200 , 50 ), MessLine2 ,MessA1Font);
+		GUI.Label (new Rect(GuiDecStartX+GuiHomeStepX , GuiHomeStartY+GuiHomeStepY*0.45f , 200 , 50 ), MessLine2 ,MessA1Font);
 	}
 	
 	void  ShowHintA2Proc()
@@ -1472,9 +1472,9 @@ public class PlayScript : MonoBehaviour {
 			MessLine1 = "" + "Lost the way?";
 			MessLine2 = "" + "you can check the map.";
 		}
-		GUI.Label(new Rect(GuiSpeedStartX,GuiHomeStartY + (float )GuiHomeStepY * 0.85f ,200,50 ) ,  MessLine1  , MessA1Font);
+		GUI.Label(new Rect(GuiSpeedStartX,GuiHomeStartY + GuiHomeStepY * 0.85f ,200,50 ) ,  MessLine1  , MessA1Font);
 		
-		GUI.Label (new Rect(GuiSpeedStartX , GuiHomeStartY+(float )GuiHomeStepY*0.45f , 200 , 50 ), MessLine2 ,MessA1Font);
+		GUI.Label (new Rect(GuiSpeedStartX , GuiHomeStartY+GuiHomeStepY*0.45f , 200 , 50 ), MessLine2 ,MessA1Font);
 	}
 	
 	
