@@ -58,7 +58,6 @@ public class DemoCube : MonoBehaviour {
         float CubeY;
 
         int tempdef;
-        int itemdef;
 
         for (j = 0; j < DefMaxY; j++)
         {
@@ -69,7 +68,6 @@ public class DemoCube : MonoBehaviour {
 
                 // The high byte picks the cell type; only the four codes below get a wall cube.
                 tempdef = TabDef[i, j] >> 8;
-                itemdef = TabDef[i, j] & 15;
 
                 //Cube
                 {

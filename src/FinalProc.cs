@@ -77,14 +77,6 @@ public class FinalProc : MonoBehaviour {
 
     void CreateFinalTime(string str)
     {
-        float x = 0f;
-        float y = 7f;
-
-        x = Camera.main.transform.position.x;
-        y = Camera.main.transform.position.y;
-        float sca = 0.6f;
-        x -= sca * 3.5f;
-
         {
             float tx = Camera.main.transform.position.x;
             float ty = Camera.main.transform.position.y;

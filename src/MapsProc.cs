@@ -16,7 +16,7 @@ public class MapsProc : MonoBehaviour
 	void Start ()
 	{
 		//Need to scale size when map size was small
-		MasterManager=GameObject.Find("Master").gameObject;
+		MasterManager=GameObject.Find("Master");
 		if(MakeCube.DefMaxY<=18) 
 		{	FrameWidth=8;FrameHeight=8;FrameScale=2.35f+1;}
 		else if(MakeCube.DefMaxY<=20) 
@@ -69,22 +69,20 @@ public class MapsProc : MonoBehaviour
     }
     private float CalcPosX(int x)
     { float val;
-        float FrameW = FrameWidth;
 
         val = x;
         val -= MakeCube.DefMaxX / 2f;
-        val = val * FrameW;
-        val += FrameW * 0.5f;
+        val = val * FrameWidth;
+        val += FrameWidth * 0.5f;
         return val;
     }
     private float CalcPosZ(int x,int y)
     {	float val;
-    	float FrameH=	FrameHeight;
     	
     	val=y;
     	val -= MakeCube.DefMaxY / 2f;
-    	val=val*FrameH;
-    	val+=FrameH*0.5f;
+    	val=val*FrameHeight;
+    	val+=FrameHeight*0.5f;
     	return val;
     }
     void RemoveDoorBox(int val)
@@ -155,7 +153,7 @@ public class MapsProc : MonoBehaviour
         Vector3 MasterPos;
         int intPos1, intPos2;
 
-        MasterPos = GameObject.Find("Master").gameObject.transform.position;
+        MasterPos = GameObject.Find("Master").transform.position;
 
         PosX = MasterPos.x;
         PosZ = MasterPos.z;

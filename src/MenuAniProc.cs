@@ -47,10 +47,7 @@ public class MenuAniProc : MonoBehaviour
     {	Object Prefab1 =null;
 	float PosX, PosZ;
        Vector3 pos;
-	int Map1, Map2, ii, jj;
-	            string DefMap=null;
-		
-		DefMap="Themes0";
+	int Map1, ii, jj;
 			
 		for(jj=0;jj<DefMaxY;jj++)
 		for(ii=0;ii<DefMaxX;ii++)
@@ -59,13 +56,11 @@ public class MenuAniProc : MonoBehaviour
 			PosZ=jj*MasterStep;
 
              Map1 = TabDef[ii, jj] >> 8;
-             Map2 = TabDef[ii, jj] & 15;
 			switch(Map1)
 			{
 			default:
 			continue;
 			case 87:	// wall
-		        pos = new Vector3(PosX, MasterStep-1.5f, PosZ);
 				Prefab1 = Resources.Load("menu/cube_demo");
 
 				pos = new Vector3(PosX, MasterStep-1.5f, PosZ);

@@ -209,9 +209,6 @@ public class MenuScript : MonoBehaviour
 		break;
 		case 1:
 			
-            Vector3 pos = new Vector3(60, 5, 27);
-            Vector3 Ang = new Vector3(0, 90, 0);
-
 			RunStep++;
 			break;
 
@@ -272,8 +269,6 @@ return false;
         {
             if (touch.phase == TouchPhase.Ended)
             {
-		  Touch touch1 =  Input.GetTouch(0);
-		  Vector2 pos=touch1.position;
 		  CheckTapScreenFlag=2;
 		  KeyBusyTime=0.5f;
 		  

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// Player controller for one maze run. It moves the runner forward each frame, snaps it to the grid
@@ -234,11 +233,6 @@ public class PlayScript : MonoBehaviour {
 	
 	public static string TestString;
 	private bool  HideMessageMode;
-	static Dictionary<string , int> cs;
-	static Dictionary<string , int> ct;
-	static Dictionary<string , int> cu;
-	static Dictionary<string , int> cv;
-	static Dictionary<string , int> cw;
 	/// <summary>
 	/// Intentionally empty. All setup is in Start because it reads the spawn data from MakeCube.
 	/// </summary>
@@ -724,8 +718,6 @@ public class PlayScript : MonoBehaviour {
 		int Idx1 = (int)((temp3.z + MasterStep2)/MasterStep);
 		
 		int val = MakeCube.TabDef[Idx,Idx1];
-		int Idx2 = val >> 8;
-		int Idx3 = val & 0x00ff;
 		
 		return val;
 	}
@@ -817,7 +809,6 @@ public class PlayScript : MonoBehaviour {
 	void CheckMobile()
 	{
 		// Check swipe gestures
-		float acceleration = Input.acceleration.x ;
 		
 		// A swipe turns only once per touch. BeganPressFlag is cleared on the turn and set again
 		// only by a new touch. The 20-pixel threshold filters out taps.
@@ -939,23 +930,22 @@ public class PlayScript : MonoBehaviour {
 		NowArrowIdx = Idx;
 		int temp4;
 		int temp5;
-		float MasterStep3 = MasterStep / 1.0f ;
 		// Facing north or south (index 0 or 2) snaps x to the nearest grid line, and facing east
 		// or west snaps z, so the runner stays centred in the corridor after a turn. Example: x =
 		// 7.4 gives (7.4 + 1.5) / 3 = 2.97, then 2 × 3 = 6. The int casts truncate toward zero, so
 		// the rounding only holds for non-negative coordinates.
 		if (Idx == 0  || Idx == 2) 
 		{
-			temp4 = (int)( (temp3.x + MasterStep* 0.5f ) / MasterStep3);
-			temp5 = (int)(temp4 * MasterStep3);
+			temp4 = (int)( (temp3.x + MasterStep* 0.5f ) / MasterStep);
+			temp5 = (int)(temp4 * MasterStep);
 		    temp3.x = temp5;
 			
 			transform.position = temp3; 
 		}
 		else
 		{
-			temp5 = (int)( (temp3.z + MasterStep * 0.5f ) / MasterStep3);
-			temp4 = (int)(temp5 * MasterStep3);
+			temp5 = (int)( (temp3.z + MasterStep * 0.5f ) / MasterStep);
+			temp4 = (int)(temp5 * MasterStep);
 		    temp3.z = temp4;
 			
 			transform.position = temp3; 
@@ -975,7 +965,6 @@ public class PlayScript : MonoBehaviour {
 		// only once.
 		if (GameOverType == 2) return ;
 		
-		Vector3 hitPos = new Vector3(coll.contacts[0].point.x,coll.contacts[0].point.y,coll.contacts[0].point.z);
 		string sCol = coll.gameObject.name;
 		
 		if (sCol =="cu_lock0(Clone)")
@@ -1129,7 +1118,6 @@ public class PlayScript : MonoBehaviour {
 	}
 	void OnTriggerStay (Collider coll) {
 		string sCol = coll.gameObject.name;
-		Vector3 temp6 = coll.gameObject.transform.position;
 		switch(sCol)
 		{
 		case "cu_bridge(Clone)":
@@ -1193,8 +1181,6 @@ public class PlayScript : MonoBehaviour {
 	
 	
 	void   OnTriggerExit(Collider coll) {
-		string sCol = coll.gameObject.name;
-		Vector3 temp6 = coll.gameObject.transform.position;
 	}
 	
 	void   CreateSpeedBar(float val) {
@@ -1358,7 +1344,6 @@ public class PlayScript : MonoBehaviour {
 					float GuiEndButtonWidthR2;
 					float GuiEndButtonWidthRY2;
 			
-					GuiEndButtonWidthR = Screen.width *0.2f;
 					// The end-screen button is 20% of the screen width wide, with its height taken
 					// from the texture's aspect ratio.
 					ratioVal = myGUI_PB_Start.width / GuiEndButtonWidthR ;
@@ -1446,13 +1431,13 @@ public class PlayScript : MonoBehaviour {
 		string MessLine1, MessLine2 ;
 		if ( LangChineseFlag )
 		{
-			MessLine1 = "" + "跑得太快？";
-			MessLine2 = "" + "你可以調整速度" ;
+			MessLine1 = "跑得太快？";
+			MessLine2 = "你可以調整速度" ;
 		}
 		else
 		{
-			MessLine1 = "" + "Too fast?";
-			MessLine2 = "" + "you can adjust the speed.";
+			MessLine1 = "Too fast?";
+			MessLine2 = "you can adjust the speed.";
 		}
 		GUI.Label(new Rect(GuiDecStartX+GuiHomeStepX,GuiHomeStartY + GuiHomeStepY * 0.85f ,200,50 ) ,  MessLine1  , MessA1Font);
 		
@@ -1464,13 +1449,13 @@ public class PlayScript : MonoBehaviour {
 		string MessLine1, MessLine2 ;
 		if ( LangChineseFlag )
 		{
-			MessLine1 = "" + "迷路了嗎？";
-			MessLine2 = "" + "你可以查看地圖" ;
+			MessLine1 = "迷路了嗎？";
+			MessLine2 = "你可以查看地圖" ;
 		}
 		else
 		{
-			MessLine1 = "" + "Lost the way?";
-			MessLine2 = "" + "you can check the map.";
+			MessLine1 = "Lost the way?";
+			MessLine2 = "you can check the map.";
 		}
 		GUI.Label(new Rect(GuiSpeedStartX,GuiHomeStartY + GuiHomeStepY * 0.85f ,200,50 ) ,  MessLine1  , MessA1Font);
 		
@@ -1484,7 +1469,6 @@ public class PlayScript : MonoBehaviour {
 		// 360 becomes 0.
 		int temp = (int)roty;
 		temp %= 360;
-		float MasterStep3 = MasterStep / 1.0f ;
 		
 		if ((temp >= 0) &&(temp <= 5)) return 0;
 		if ((temp >= 85) &&(temp < 95)) return 1;
@@ -1505,21 +1489,16 @@ public class PlayScript : MonoBehaviour {
 	
 	void GetCollType(float PosX , float PosZ)
 	{
-		int Idx ,Idx1 , TypeKey ,Direct ;
-		float tempx = PosX;
-		float tempz = PosZ;
+		int Idx ,Idx1 ;
 		// Same nearest-cell rounding as CheckMasterLoc. Negative indices are rejected, but there
 		// is no upper bounds check.
-		tempx += MasterStep / 2.0f ; 
-		tempz += MasterStep / 2.0f ;
+		PosX += MasterStep / 2.0f ; 
+		PosZ += MasterStep / 2.0f ;
 		
-		Idx = (int)(tempx / MasterStep)  ;
-		Idx1 = (int)(tempz / MasterStep)  ;
+		Idx = (int)(PosX / MasterStep)  ;
+		Idx1 = (int)(PosZ / MasterStep)  ;
 		if (Idx < 0) return ;
 		if (Idx1 < 0) return ;
-		
-		TypeKey = MakeCube.TabDef[Idx , Idx1] >> 8;
-		Direct = MakeCube.TabDef[Idx , Idx1] & 0X00ff ;
 		
 		// Marks the key's cell as inactive in the shared maze state.
 		MakeCube.childCubeObjActive[Idx , Idx1] = 0 ;
@@ -1536,7 +1515,7 @@ public class PlayScript : MonoBehaviour {
 		{
 			PrefsKey = "RunMaxLevel0";
 			PlayerPrefs.SetInt(PrefsKey, rel + 1);
-			LevelScript.RunMaxLevel[0] = rel + 0 ;
+			LevelScript.RunMaxLevel[0] = rel ;
 		}
 		
 		// A stored time below 2 s counts as "no record yet", so the first finish always saves.

@@ -119,7 +119,7 @@ namespace UnityEngine
                     if (collider.isTrigger)
                         body.SendMessage("OnTriggerEnter", collider, SendMessageOptions.DontRequireReceiver);
                     else
-                        body.SendMessage("OnCollisionEnter", new Collision { gameObject = other, contacts = new[] { new ContactPoint { point = body.transform.position } } }, SendMessageOptions.DontRequireReceiver);
+                        body.SendMessage("OnCollisionEnter", new Collision { gameObject = other }, SendMessageOptions.DontRequireReceiver);
                 }
         }
     }

@@ -48,7 +48,6 @@ namespace UnityEngine
             if (inScene) Engine.Objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         public Camera camera => GetComponent<Camera>();
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public Collider collider => GetComponent<Collider>();
@@ -114,12 +113,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public ContactPoint[] contacts;
-    }
-
-    public struct ContactPoint
-    {
-        public Vector3 point;
     }
 
     /// <summary>No physics engine: a body only takes part in the touch check.</summary>

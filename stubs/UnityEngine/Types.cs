@@ -92,9 +92,7 @@ namespace UnityEngine
         public static bool anyKey => Engine.Keys.Count > 0;
         public static Touch[] touches => Engine.Touches;
         public static int touchCount => Engine.Touches.Length;
-        public static Touch GetTouch(int index) => Engine.Touches[index];
         public static float GetAxis(string axisName) => 0;
-        public static Vector3 acceleration => Vector3.zero;
     }
 
     public static class Application
